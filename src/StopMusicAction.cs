@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StopMusicAction : StateComponent
+{
+	public AudioManager manager;
+	
+	public override void EnterState (GameObject target, StateMachine machine, object data)
+	{
+		manager.StopMusic();
+	}
+}
