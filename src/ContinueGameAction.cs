@@ -28,7 +28,7 @@ public class ContinueGameAction : StateComponent {
         if (_keyPressed) {
             // A missing key reads as 0; a value matching no listed state does nothing.
             SaveGameAction.SaveState s = (SaveGameAction.SaveState)PlayerPrefs.GetInt("SaveState");
-            if (s == SaveGameAction.SaveState.Beginning) {
+            if (s == SaveGameAction.SaveState.Intro) {
                 introMachine.SetState(introState);
             } else if (s == SaveGameAction.SaveState.Level1Complete) {
                 introMachine.SetState(level1CompleteState);
