@@ -206,17 +206,21 @@ namespace UnityEngine
 
 		static bool Live(Collider c) => c && c.gameObject.activeInHierarchy;
 
+		/// <summary>A collider's messages go to its Rigidbody's object if it has one, else to its own.</summary>
+		static GameObject Owner(Collider c) => c.body ? c.body.gameObject : c.gameObject;
+
 		static void Send((Collider a, Collider b) pair, bool trigger, string phase)
 		{
+			GameObject a = Owner(pair.a), b = Owner(pair.b);
 			if (trigger)
 			{
-				Scene.Send(pair.a.gameObject, "OnTrigger" + phase, pair.b, SendMessageOptions.DontRequireReceiver);
-				Scene.Send(pair.b.gameObject, "OnTrigger" + phase, pair.a, SendMessageOptions.DontRequireReceiver);
+				Scene.Send(a, "OnTrigger" + phase, pair.b, SendMessageOptions.DontRequireReceiver);
+				Scene.Send(b, "OnTrigger" + phase, pair.a, SendMessageOptions.DontRequireReceiver);
 				return;
 			}
 			ContactPoint[] points = Points(pair.a, pair.b);
-			Scene.Send(pair.a.gameObject, "OnCollision" + phase, new Collision { gameObject = pair.b.gameObject, contacts = points }, SendMessageOptions.DontRequireReceiver);
-			Scene.Send(pair.b.gameObject, "OnCollision" + phase, new Collision { gameObject = pair.a.gameObject, contacts = points }, SendMessageOptions.DontRequireReceiver);
+			Scene.Send(a, "OnCollision" + phase, new Collision { gameObject = b, contacts = points }, SendMessageOptions.DontRequireReceiver);
+			Scene.Send(b, "OnCollision" + phase, new Collision { gameObject = a, contacts = points }, SendMessageOptions.DontRequireReceiver);
 		}
 
 		/// <summary>The corners of the region where the two boxes meet, at its middle depth.</summary>

@@ -102,7 +102,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour m in Running())
 			{
-				if (m.startDone)
+				if (m.startDone || !m.gameObject.activeInHierarchy)
 					continue;
 				m.startDone = true;
 				if (Call(m, "Start", null, out object r) && r is IEnumerator routine && routine.MoveNext())
