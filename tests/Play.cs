@@ -4,12 +4,15 @@ using Xunit;
 // The engine stand-in is one static scene, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on an empty scene and plays the engine's part through the stand-in's host calls.</summary>
+/// <summary>
+/// Each test starts on an empty scene, builds what it needs from the start's Scenery pieces, and plays the
+/// engine's part through the stand-in's host calls.
+/// </summary>
 public abstract class Play
 {
 	protected Play()
 	{
-		Host.Clear();
+		Scenery.Clear();
 	}
 
 	/// <summary>Frames of 0.02 s, one fixed step each.</summary>
@@ -26,12 +29,5 @@ public abstract class Play
 		Run(0.02f);
 		Host.Release(key);
 		Run(0.02f);
-	}
-
-	protected static GameObject Make(string name, Transform parent = null)
-	{
-		var g = new GameObject(name);
-		g.transform.parent = parent;
-		return g;
 	}
 }

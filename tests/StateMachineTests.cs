@@ -5,12 +5,12 @@ public class StateMachineTests : Play
 {
 	/// <summary>A state with its StateComponent, as a child of the machine.</summary>
 	static T State<T>(string name, StateMachine machine) where T : StateComponent =>
-		Make(name, machine.transform).AddComponent<T>();
+		Scenery.Obj(name, machine.transform).AddComponent<T>();
 
 	[Fact]
 	public void Job10_RunnerChangesStateOnTimedThenKeyPressTransition()
 	{
-		var machine = Make("Machine").AddComponent<StateMachine>();
+		var machine = Scenery.Obj("Machine").AddComponent<StateMachine>();
 		var timed = State<TimedTransition>("Waiting", machine);
 		var keyPress = State<KeyPressTransition>("Ready", machine);
 		var done = State<StateComponent>("Done", machine);
@@ -20,6 +20,7 @@ public class StateMachineTests : Play
 		keyPress.key = KeyCode.Return;
 		machine.currentState = timed.gameObject;
 		machine.gameObject.AddComponent<StateMachineRunner>().stateMachine = machine;
+		Scenery.Wake();
 
 		Run(0.2f);
 		Assert.Same(keyPress.gameObject, machine.currentState);
