@@ -92,7 +92,7 @@ public static class Scenery
 		return warp;
 	}
 
-	/// <summary>A room 32 × 18 centred at (x, 9) with a floor whose top is at y = 1.</summary>
+	/// <summary>A room 32 × 18 centred at (x, 9): a floor whose top is at y = 1, and the point its camera looks from.</summary>
 	public static Room MakeRoom(string name, float x, GameObject blockPrefab)
 	{
 		GameObject g = Obj(name, null, x, 9);
@@ -100,7 +100,7 @@ public static class Scenery
 		Room room = g.AddComponent<Room>();
 		room.gridSquares = new Vector2(0.5f, 0.5f);
 		room.movableBlockType = blockPrefab;
-		room.roomCamera = GameObject.FindGameObjectWithTag("MainCamera");
+		room.roomCamera = Obj("RoomCamera", g.transform, x, 9);
 		Solid("Floor", g.transform, x, 0.5f, 32, 1);
 		return room;
 	}

@@ -234,7 +234,17 @@ public class CameraTransitioner : MonoBehaviour {
 
 			if(timer.complete)
 			{
+				StartMessage();
+			}
+		}
+		else if(state == State.Messaging)
+		{
+			UpdateTimer();
+
+			if(timer.complete)
+			{
 				FinishTransitionOut();
+				StartTransitionIn();
 			}
 		}
 		else if(state == State.FadingIn)

@@ -96,8 +96,7 @@ public class FadeAndTweenRoomTransition : RoomTransition {
             
         } else if (state == State.Wait2) {
             float dt = Time.realtimeSinceStartup - _startTime;
-            // Wait2, fade-in and fade-out all time against fadeOutTime.
-            if (dt > fadeOutTime) {
+            if (dt > wait2Time) {
                 state = State.FadeIn;
                 Camera.main.GetComponent<CameraTransitioner>().fader.FadeIn();
                 _startTime = Time.realtimeSinceStartup;
@@ -114,7 +113,7 @@ public class FadeAndTweenRoomTransition : RoomTransition {
             }   
         } else if (state == State.FadeIn) {
             float dt = Time.realtimeSinceStartup - _startTime;
-            if (dt > fadeOutTime) {
+            if (dt > fadeinTime) {
                 GameManager.Instance.UnpauseGame();
                 
                 Vector3 pos = _player.transform.position;

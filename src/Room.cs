@@ -70,6 +70,7 @@ public class Room : MonoBehaviour {
         // Children are activated first so BroadcastMessage reaches them, since it skips inactive
         // objects.
         ActivateChildren();
+        GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().currentRoom = this;
         BroadcastMessage("ResetRoom",SendMessageOptions.DontRequireReceiver);
         ResetBlocks();
         
