@@ -49,30 +49,7 @@ public static class Program
 		toSecond.jumpTo = toFirst;
 		toFirst.jumpTo = toSecond;
 
-		GameObject machine = Scenery.Obj("Title");
-		title = machine.AddComponent<StateMachine>();
-		machine.AddComponent<StateMachineRunner>().stateMachine = title;
-		GameObject start = Scenery.Obj("Start", machine.transform);
-		GameObject newGame = Scenery.Obj("NewGame", machine.transform);
-		GameObject continueGame = Scenery.Obj("Continue", machine.transform);
-		GameObject intro = Scenery.Obj("Intro", machine.transform);
-		ContinueEnabledTransition check = start.AddComponent<ContinueEnabledTransition>();
-		check.continueEnabledState = continueGame;
-		check.continueDisabledState = newGame;
-		StartNewGameAction startNew = newGame.AddComponent<StartNewGameAction>();
-		startNew.introMachine = title;
-		startNew.introState = intro;
-		ContinueGameAction resume = continueGame.AddComponent<ContinueGameAction>();
-		resume.introMachine = title;
-		resume.introState = intro;
-		intro.AddComponent<EnableContinueAction>();
-		intro.AddComponent<SaveGameAction>().saveState = SaveGameAction.SaveState.Intro;
-		intro.AddComponent<ControlPlayerAction>().control = ControlPlayerAction.Control.RelinquishControl;
-		AudioCrossfadeAction music = intro.AddComponent<AudioCrossfadeAction>();
-		music.manager = audio;
-		music.clip = Scenery.Clip("theme", 120);
-		music.crossfadeTime = 1;
-		title.currentState = start;
+		title = Scenery.Title(audio);
 
 		Scenery.Wake();
 	}

@@ -198,4 +198,37 @@ public static class Scenery
 		}
 		return player;
 	}
+
+	/// <summary>
+	/// The title machine: Start goes to Continue when a save has enabled it, else to NewGame; there Return or
+	/// Space goes to Intro, which enables continue, saves, gives the king control and starts the music.
+	/// </summary>
+	public static StateMachine Title(AudioManager audio)
+	{
+		GameObject machine = Obj("Title");
+		StateMachine title = machine.AddComponent<StateMachine>();
+		machine.AddComponent<StateMachineRunner>().stateMachine = title;
+		GameObject start = Obj("Start", machine.transform);
+		GameObject newGame = Obj("NewGame", machine.transform);
+		GameObject continueGame = Obj("Continue", machine.transform);
+		GameObject intro = Obj("Intro", machine.transform);
+		ContinueEnabledTransition check = start.AddComponent<ContinueEnabledTransition>();
+		check.continueEnabledState = continueGame;
+		check.continueDisabledState = newGame;
+		StartNewGameAction startNew = newGame.AddComponent<StartNewGameAction>();
+		startNew.introMachine = title;
+		startNew.introState = intro;
+		ContinueGameAction resume = continueGame.AddComponent<ContinueGameAction>();
+		resume.introMachine = title;
+		resume.introState = intro;
+		intro.AddComponent<EnableContinueAction>();
+		intro.AddComponent<SaveGameAction>().saveState = SaveGameAction.SaveState.Intro;
+		intro.AddComponent<ControlPlayerAction>().control = ControlPlayerAction.Control.RelinquishControl;
+		AudioCrossfadeAction music = intro.AddComponent<AudioCrossfadeAction>();
+		music.manager = audio;
+		music.clip = Clip("theme", 120);
+		music.crossfadeTime = 1;
+		title.currentState = start;
+		return title;
+	}
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +11,32 @@ using Xunit;
 /// </summary>
 public abstract class Play
 {
+	protected GameManager game;
+	protected CameraTransitioner view;
+	protected Player king;
+	protected Room room;
+
 	protected Play()
 	{
 		Scenery.Clear();
+		Screen.width = 1920;
+		Screen.height = 1080;
+	}
+
+	/// <summary>
+	/// The start's first room (x 0..32, floor top at y 1) with the game's managers, the camera and the king
+	/// standing at x; more builds the rest of the scene before all of it wakes. The room is entered at once.
+	/// </summary>
+	protected void World(float kingX, Action more = null)
+	{
+		game = Scenery.Game();
+		view = Scenery.MainCamera();
+		GameObject blockPrefab = Scenery.Block(Scenery.Prefab("MovableBlock"), "MovableBlock");
+		king = Scenery.King(kingX, Scenery.Block(Scenery.Prefab("CreatedBlock"), "CreatedBlock"));
+		room = Scenery.MakeRoom("Room1", 16, blockPrefab);
+		more?.Invoke();
+		Scenery.Wake();
+		Run(0.1f);
 	}
 
 	/// <summary>Frames of 0.02 s, one fixed step each.</summary>
@@ -22,12 +46,34 @@ public abstract class Play
 			Host.Frame(0.02f);
 	}
 
+	/// <summary>Holds the key for that long, then lets it go.</summary>
+	protected static void Hold(KeyCode key, float seconds)
+	{
+		Host.Press(key);
+		Run(seconds);
+		Host.Release(key);
+	}
+
 	/// <summary>Presses the key for one frame, then releases it for another.</summary>
 	protected static void Tap(KeyCode key)
 	{
-		Host.Press(key);
-		Run(0.02f);
-		Host.Release(key);
+		Hold(key, 0.02f);
 		Run(0.02f);
 	}
+
+	protected static GameObject Find(string tag) => GameObject.FindGameObjectWithTag(tag);
+
+	/// <summary>A machine run by a StateMachineRunner on its fixed step, a child state per name; it starts in the first.</summary>
+	protected static StateMachineRunner Machine(params string[] states)
+	{
+		GameObject g = Scenery.Obj("Machine");
+		StateMachineRunner runner = g.AddComponent<StateMachineRunner>();
+		runner.stateMachine = g.AddComponent<StateMachine>();
+		foreach (string state in states)
+			Scenery.Obj(state, g.transform);
+		runner.stateMachine.currentState = g.transform.Find(states[0]).gameObject;
+		return runner;
+	}
+
+	protected static GameObject State(StateMachineRunner runner, string name) => runner.transform.Find(name).gameObject;
 }

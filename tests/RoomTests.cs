@@ -3,27 +3,111 @@ using Xunit;
 
 public class RoomTests : Play
 {
-	GameManager game;
-	CameraTransitioner view;
-	Player king;
-	Room first, second;
+	Room second;
 	RoomWarp toSecond, toFirst;
 
-	/// <summary>Two rooms side by side, warps between them at x 31..33, and the king at x.</summary>
-	void TwoRooms(float x, bool fade)
+	/// <summary>The first room and a second beside it, warps between them at x 31..33, and the king at x.</summary>
+	void TwoRooms(float x, bool fade, System.Action more = null) => World(x, () =>
 	{
-		game = Scenery.Game();
-		view = Scenery.MainCamera();
-		GameObject blockPrefab = Scenery.Block(Scenery.Prefab("MovableBlock"), "MovableBlock");
-		king = Scenery.King(x, Scenery.Block(Scenery.Prefab("CreatedBlock"), "CreatedBlock"));
-		first = Scenery.MakeRoom("Room1", 16, blockPrefab);
-		second = Scenery.MakeRoom("Room2", 48, blockPrefab);
-		toSecond = Scenery.Warp("WarpRight", first, 31.5f, 1, fade);
+		second = Scenery.MakeRoom("Room2", 48, room.movableBlockType);
+		toSecond = Scenery.Warp("WarpRight", room, 31.5f, 1, fade);
 		toFirst = Scenery.Warp("WarpLeft", second, 32.5f, -1, false);
 		toSecond.jumpTo = toFirst;
 		toFirst.jumpTo = toSecond;
-		Scenery.Wake();
-		Run(0.1f);
+		more?.Invoke();
+	});
+
+	[Fact]
+	public void Job06_WalkingIntoAWarpFadesOverToTheNextRoom()
+	{
+		TwoRooms(29, true, () => Scenery.Block(Scenery.Obj("Block", second.transform, 44.5f, 2.5f), "MovableBlock"));
+
+		Hold(KeyCode.RightArrow, 0.3f);
+		Assert.True(game.paused);
+		Run(2);
+
+		Assert.False(game.paused);
+		Assert.Equal(toSecond.nextPosition.x, king.transform.position.x, 3);
+		Assert.Same(second, king.currentRoom);
+		Assert.False(room.transform.Find("Floor").gameObject.activeSelf);
+		Assert.True(second.transform.Find("Floor").gameObject.activeSelf);
+		Assert.Equal(new Vector3(44.5f, 2.5f, 0), Find("MovableBlock").transform.position);
+		Assert.Equal(second.cameraArea, Camera.main.GetComponent<CameraFollow>().cameraArea);
+	}
+
+	[Fact]
+	public void AWarpWithTargetPointsAndAPlainTransitionMovesAtOnceToTheSideFaced()
+	{
+		RoomWarpWithTargetPoints warp = null;
+		TwoRooms(25, false, () =>
+		{
+			GameObject g = Scenery.Obj("Door", room.transform, 28.5f, 3, 1, 4);
+			g.AddComponent<Collider>().isTrigger = true;
+			warp = g.AddComponent<RoomWarpWithTargetPoints>();
+			warp.room = room;
+			warp.jumpTo = toFirst;
+			warp.doTransition = true;
+			warp.transition = g.AddComponent<RoomTransition>();
+			warp.leftTargetPoint = new Vector3(-10, 0, 0);
+			warp.rightTargetPoint = new Vector3(12, -1, 0);
+		});
+
+		Hold(KeyCode.RightArrow, 0.3f);
+
+		Assert.False(game.paused);
+		Assert.Same(second, king.currentRoom);
+		Assert.Equal(40.5f, king.transform.position.x, 0.5f);
+	}
+
+	[Fact]
+	public void Job15_AHintFadesInWhileTheKingStandsByItOutOnItsKeyAndGoesAtTheSecondReset()
+	{
+		IndicatorFader hint = null;
+		World(4, () =>
+		{
+			hint = Scenery.Obj("Hint", room.transform, 4, 6).AddComponent<IndicatorFader>();
+			hint.keys = new[] { KeyCode.RightArrow };
+			hint.fadeTime = 0.2f;
+			hint.canFadeOut = true;
+			Scenery.Obj("Arrow", hint.transform, 4, 6).AddComponent<MeshRenderer>();
+			GameObject area = Scenery.Obj("HintArea", room.transform, 4, 3, 4, 4);
+			area.AddComponent<Collider>().isTrigger = true;
+			area.AddComponent<IndicatorFaderTrigger>().indicator = hint;
+		});
+		Material arrow = hint.GetComponentInChildren<MeshRenderer>().material;
+
+		Run(0.3f);
+		Assert.Equal(1, arrow.color.a);
+		Hold(KeyCode.RightArrow, 0.1f);
+		Assert.InRange(arrow.color.a, 0.3f, 0.7f);
+
+		room.EnterRoom(room);
+		Run(0.02f);
+		Assert.False(hint);
+	}
+
+	[Fact]
+	public void Job16_ASceneExitPutsTheKingAtTheSameRelativeSpotOfTheNamedEntry()
+	{
+		RoomTransitionOld entry = null;
+		World(4, () =>
+		{
+			GameObject exit = Scenery.Obj("ExitA", room.transform, 8, 2.5f, 2, 3);
+			exit.AddComponent<Collider>().isTrigger = true;
+			RoomTransitionOld exitA = exit.AddComponent<RoomTransitionOld>();
+			exitA.exitToRoom = "Level2";
+			exitA.exitToArea = "EntryB";
+			entry = Scenery.Obj("EntryB", room.transform, 20, 6, 4, 6).AddComponent<RoomTransitionOld>();
+			entry.gameObject.AddComponent<Collider>().isTrigger = true;
+		});
+
+		Host.Press(KeyCode.RightArrow);
+		for (int i = 0; i < 50 && king.roomTransition != "EntryB"; i++)
+			Run(0.02f);
+
+		Assert.InRange(king.normalizedOffset.x, -1, -0.5f);
+		Assert.Equal(entry.transform.position + Vector3.Scale(king.normalizedOffset, entry.transform.localScale), king.transform.position);
+		Assert.True(entry.entering);
 	}
 
 	[Fact]
