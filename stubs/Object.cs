@@ -81,9 +81,7 @@ namespace UnityEngine
 			Scene.objects.Add(this);
 		}
 
-		public GameObject() : this("New Game Object") { }
-
-		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		internal bool inScene => !destroyed && !transform.root.gameObject.prefab;
 
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -99,7 +97,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		/// <summary>Required components come first; null public strings, arrays and lists get empty values.</summary>
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(r.type) == null)
@@ -190,7 +188,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T[] GetComponents<T>() where T : Component => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();

@@ -10,7 +10,7 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform _parent;
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
 		internal Transform root => _parent == null ? this : _parent.root;

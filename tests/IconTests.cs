@@ -16,7 +16,7 @@ public class IconTests : Play
 		Assert.Same(swapper.holdingTarget, push.target);
 		Assert.True(hands.canCreate && !hands.canMove && !hands.canDestroy);
 		Run(1.5f);
-		Vector2 gap = push.transform.position - swapper.holdingTarget.position;
+		Vector3 gap = push.transform.position - swapper.holdingTarget.position;
 		Assert.InRange(gap.x * gap.x + gap.y * gap.y, 0, 0.01f);
 
 		Tap(KeyCode.RightShift);
