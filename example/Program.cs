@@ -31,15 +31,7 @@ public static class Program
 		Scenery.Solid("WallLeft", first.transform, 0.5f, 9, 1, 18);
 		Scenery.Solid("Pillar", first.transform, 16.5f, 2.5f, 1, 3);
 		Scenery.Block(Scenery.Obj("Block", first.transform, 12.5f, 2.5f), "MovableBlock");
-		GameObject level = Scenery.Obj("Level", first.transform, 2, 1.5f);
-		level.AddComponent<Level>().numCollectables = 1;
-		GameObject coin = Scenery.Obj("Coin", level.transform, 2, 1.5f, 0.5f, 0.5f);
-		coin.AddComponent<Collider>().isTrigger = true;
-		coin.AddComponent<MeshRenderer>();
-		Collectable collectable = coin.AddComponent<Collectable>();
-		collectable.collectTweenTime = 0.3f;
-		collectable.messageNum = 0;
-		collectable.sound = Scenery.Clip("chime", 0.5f);
+		Scenery.Level(first.transform, 2, 0);
 
 		Room second = Scenery.MakeRoom("Room2", 48, movablePrefab);
 		Scenery.Solid("WallRight", second.transform, 63.5f, 9, 1, 18);

@@ -105,6 +105,21 @@ public static class Scenery
 		return room;
 	}
 
+	/// <summary>A level holding one collectable at x on the floor, with a sound and a message to show.</summary>
+	public static Level Level(Transform room, float x, int messageNum)
+	{
+		Level level = Obj("Level", room, x, 1.5f).AddComponent<Level>();
+		level.numCollectables = 1;
+		GameObject coin = Obj("Coin", level.transform, x, 1.5f, 0.5f, 0.5f);
+		coin.AddComponent<Collider>().isTrigger = true;
+		coin.AddComponent<MeshRenderer>();
+		Collectable collectable = coin.AddComponent<Collectable>();
+		collectable.collectTweenTime = 0.3f;
+		collectable.messageNum = messageNum;
+		collectable.sound = Clip("chime", 0.5f);
+		return level;
+	}
+
 	public static AudioClip Clip(string name, float length) => new AudioClip { name = name, length = length };
 
 	/// <summary>GameManager (its default transition a FadeAndTweenRoomTransition), GridManager, TransitionMessages, QuitOnEscape.</summary>

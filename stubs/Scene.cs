@@ -163,7 +163,7 @@ namespace UnityEngine
 
 		internal static void Destroy(Object obj, float delay)
 		{
-			double when = frameTime + delay;
+			double when = Time.time + delay;
 			if (!destroys.TryGetValue(obj, out double earlier) || when < earlier)
 				destroys[obj] = when;
 		}

@@ -13,20 +13,14 @@ public class MessageTests : Play
 		World(4, () =>
 		{
 			audio = Scenery.Audio();
-			level = Scenery.Obj("Level", room.transform, 2, 1.5f).AddComponent<Level>();
-			GameObject coin = Scenery.Obj("Coin", level.transform, 2, 1.5f, 0.5f, 0.5f);
-			coin.AddComponent<Collider>().isTrigger = true;
-			Collectable collectable = coin.AddComponent<Collectable>();
-			collectable.collectTweenTime = 0.2f;
-			collectable.messageNum = 2;
-			collectable.sound = Scenery.Clip("chime", 0.5f);
+			level = Scenery.Level(room.transform, 2, 2);
 		});
 		Transform coin = level.transform.Find("Coin");
 
 		Hold(KeyCode.LeftArrow, 0.2f);
 		Assert.Equal(1, level.collected);
 		Assert.Equal("chime", audio.otherSources[0].clip.name);
-		Run(0.3f);
+		Run(0.4f);
 		Assert.Equal(Vector3.zero, coin.localScale);
 		Assert.True(game.paused);
 
