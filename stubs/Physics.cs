@@ -145,8 +145,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One fixed step: bodies fall and move x then y, pushed out of solid colliders; then contacts are
-		/// compared with the last step's and their messages sent to both objects.
+		/// One fixed step: bodies fall and move x then y, each time pushed out of the solid colliders they
+		/// overlap; then contacts are compared with the last step's and their messages sent to both objects.
 		/// </summary>
 		internal static void Step()
 		{
@@ -165,22 +165,28 @@ namespace UnityEngine
 				Collider[] own = Array.FindAll(g.GetComponentsInChildren<Collider>(), c => !c.isTrigger && c.body == body);
 				for (int axis = 0; axis < 2; axis++)
 				{
-					float speed = Get(v, axis);
-					g.transform.position = Set(g.transform.position, axis, Get(g.transform.position, axis) + speed * dt);
-					if (speed == 0)
-						continue;
+					g.transform.position = Set(g.transform.position, axis, Get(g.transform.position, axis) + Get(v, axis) * dt);
 					foreach (Collider c in own)
 						foreach (Collider solid in colliders)
 							if (!solid.isTrigger && solid.body != body && Within(c, solid, -1e-4f))
-							{
-								float shift = speed > 0 ? Get(solid.min, axis) - Get(c.max, axis) : Get(solid.max, axis) - Get(c.min, axis);
-								g.transform.position = Set(g.transform.position, axis, Get(g.transform.position, axis) + shift);
-								v = Set(v, axis, 0);
-							}
+								v = PushOut(g.transform, c, solid, v);
 				}
 				body.velocity = v;
 			}
 			Contacts(colliders);
+		}
+
+		/// <summary>
+		/// Moves the body out of the solid along x or y, whichever it is less deep in, to the nearer side; its
+		/// speed into the solid on that axis stops.
+		/// </summary>
+		static Vector3 PushOut(Transform body, Collider c, Collider solid, Vector3 v)
+		{
+			int axis = Gap(c, solid, 0) >= Gap(c, solid, 1) ? 0 : 1;
+			float up = Get(solid.max, axis) - Get(c.min, axis), down = Get(solid.min, axis) - Get(c.max, axis);
+			float shift = up < -down ? up : down;
+			body.position = Set(body.position, axis, Get(body.position, axis) + shift);
+			return Get(v, axis) * shift < 0 ? Set(v, axis, 0) : v;
 		}
 
 		static void Contacts(List<Collider> colliders)

@@ -60,6 +60,22 @@ public class RoomTests : Play
 	}
 
 	[Fact]
+	public void AMoveThroughAWallIsPutBackButATeleportAfterResetIsNot()
+	{
+		World(4, () => Scenery.Solid("Wall", room.transform, 8, 9, 1, 16));
+		DontGoThroughThings guard = king.GetComponent<DontGoThroughThings>();
+
+		king.transform.position = new Vector3(12, 1.9f, 0);
+		guard.Reset();
+		Run(0.1f);
+		Assert.Equal(12, king.transform.position.x, 3);
+
+		king.transform.position = new Vector3(4, 1.9f, 0);
+		Run(0.1f);
+		Assert.Equal(9, king.transform.position.x, 3);
+	}
+
+	[Fact]
 	public void Job15_AHintFadesInWhileTheKingStandsByItOutOnItsKeyAndGoesAtTheSecondReset()
 	{
 		IndicatorFader hint = null;
