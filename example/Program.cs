@@ -36,10 +36,7 @@ public static class Program
 		Room second = Scenery.MakeRoom("Room2", 48, movablePrefab);
 		Scenery.Solid("WallRight", second.transform, 63.5f, 9, 1, 18);
 		Scenery.Block(Scenery.Obj("Block", second.transform, 44.5f, 2.5f), "MovableBlock");
-		RoomWarp toSecond = Scenery.Warp("WarpRight", first, 31.5f, 1, true);
-		RoomWarp toFirst = Scenery.Warp("WarpLeft", second, 32.5f, -1, false);
-		toSecond.jumpTo = toFirst;
-		toFirst.jumpTo = toSecond;
+		Scenery.Warps(first, second, true);
 
 		title = Scenery.Title(audio);
 

@@ -92,6 +92,16 @@ public static class Scenery
 		return warp;
 	}
 
+	/// <summary>Warps both ways where the first room meets the second: right into it (fading if fade), and back at once.</summary>
+	public static (RoomWarp toSecond, RoomWarp toFirst) Warps(Room first, Room second, bool fade)
+	{
+		RoomWarp toSecond = Warp("WarpRight", first, 31.5f, 1, fade);
+		RoomWarp toFirst = Warp("WarpLeft", second, 32.5f, -1, false);
+		toSecond.jumpTo = toFirst;
+		toFirst.jumpTo = toSecond;
+		return (toSecond, toFirst);
+	}
+
 	/// <summary>A room 32 × 18 centred at (x, 9): a floor whose top is at y = 1, and the point its camera looks from.</summary>
 	public static Room MakeRoom(string name, float x, GameObject blockPrefab)
 	{

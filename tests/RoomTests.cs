@@ -10,10 +10,7 @@ public class RoomTests : Play
 	void TwoRooms(float x, bool fade, System.Action more = null) => World(x, () =>
 	{
 		second = Scenery.MakeRoom("Room2", 48, room.movableBlockType);
-		toSecond = Scenery.Warp("WarpRight", room, 31.5f, 1, fade);
-		toFirst = Scenery.Warp("WarpLeft", second, 32.5f, -1, false);
-		toSecond.jumpTo = toFirst;
-		toFirst.jumpTo = toSecond;
+		(toSecond, toFirst) = Scenery.Warps(room, second, fade);
 		more?.Invoke();
 	});
 
