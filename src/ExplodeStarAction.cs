@@ -15,8 +15,7 @@ public class ExplodeStarAction : StateComponent
 	
 	public override void EnterState (GameObject target, StateMachine machine, object data)
 	{
-		// Reads this component's own scale, not the star's, as the starting point.
-		startScale = transform.localScale.x;
+		startScale = star.transform.localScale.x;
 		timer = new UTimer(explodeTime);
 	}
 	

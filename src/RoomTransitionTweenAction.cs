@@ -35,10 +35,10 @@ public class RoomTransitionTweenAction : StateComponent
 	
 	public override void UpdateState (GameObject target, StateMachine machine, float delta)
 	{
-		_timer.Update(delta);
-		// Stops writing once complete, so the last frame may sit just short of the finish.
+		// The update that completes the timer puts the player on the finish; later ones write nothing.
 		if (!_timer.complete)
 		{
+			_timer.Update(delta);
 			_player.transform.position = Vector3.Lerp(_startPosition, _finishPosition, _timer.u_clamped);
 		}
 	}

@@ -30,7 +30,7 @@ public class ShowCollectablesAction : StateComponent
 	public override void UpdateState (GameObject target, StateMachine machine, float delta)
 	{
 		timer.Update(delta);
-		if (timer.complete)
+		if (timer.complete && ind < level.numCollectables)
 		{
 			// TimedReset carries leftover time over, so the interval pacing does not drift.
 			timer.TimedReset();

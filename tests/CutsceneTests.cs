@@ -74,7 +74,7 @@ public class CutsceneTests : Play
 		World(4, () =>
 		{
 			scene = Machine("Idle", "Show", "After");
-			star = Scenery.Obj("Star", null, 0, 10);
+			star = Scenery.Obj("Star", null, 0, 10, 0.5f, 0.5f);
 			star.AddComponent<MeshRenderer>();
 			star.AddComponent<ParticleSystem>();
 			held = Scenery.Obj("Held");
@@ -111,10 +111,12 @@ public class CutsceneTests : Play
 		});
 
 		scene.SetState("Show");
-		Run(0.25f);
+		Run(0.02f);
+		Assert.Equal(0.75f, star.transform.localScale.x, 3);
+		Run(0.33f);
 		Assert.Equal(new Vector3(4, 10, 0), star.transform.position);
 		Assert.Equal(0, star.renderer.material.color.a);
-		Assert.InRange(star.transform.localScale.x, 3, 4);
+		Assert.InRange(star.transform.localScale.x, 3, 5);
 		Assert.Equal(25, star.particleSystem.particleCount);
 		Assert.Equal(new Vector3(3, 3, 0), held.transform.position);
 		Assert.Equal(new[] { "Got(Clone)", "Missing(Clone)" }, System.Array.ConvertAll(shelf.GetComponentsInChildren<Transform>(), t => t.name)[1..]);
@@ -148,7 +150,7 @@ public class CutsceneTests : Play
 			slide.startRoom = room;
 			slide.finishRoom = next;
 			slide.finishPosition = new Vector3(40, 1.9f, 0);
-			slide.tweenTime = 0.2f;
+			slide.tweenTime = 0.21f;
 			TransitionToRoom enter = Action<TransitionToRoom>("Enter");
 			enter.roomToExit = room;
 			enter.roomToEnter = next;
@@ -167,9 +169,11 @@ public class CutsceneTests : Play
 		Assert.Equal(placeholder.transform.position, spare.transform.position);
 
 		Run(2);
+		// The finish is as far from the camera as x 40 is from the second room's camera, at x 48.
+		float finish = Camera.main.transform.position.x + 40 - 48;
 		scene.SetState("Slide");
 		Run(0.3f);
-		Assert.InRange(king.transform.position.x, 7, 8.01f);
+		Assert.Equal(finish, king.transform.position.x, 3);
 		scene.SetState("Enter");
 		Assert.Same(next, king.currentRoom);
 		Assert.False(room.transform.Find("Floor").gameObject.activeSelf);
