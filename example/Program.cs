@@ -52,9 +52,9 @@ public static class Program
 		foreach (string tag in new[] { "MovableBlock", "CreatedBlock" })
 			foreach (GameObject block in GameObject.FindGameObjectsWithTag(tag))
 				blocks.Add(Show(block.transform.position));
-		return string.Format("frame {0} | king {1} {2} | room {3} | push {4} create {5} destroy {6} | blocks {7} | fader {8} | message \"{9}\" | paused {10} | title {11}",
+		return string.Format("frame {0} | king {1} {2} | room {3} | camera {4} | push {5} create {6} destroy {7} | blocks {8} | fader {9} | message \"{10}\" | paused {11} | title {12}",
 			frame, Show(player.transform.position), player.GetComponent<EntityMotor>().grounded ? "grounded" : "in the air",
-			player.currentRoom ? player.currentRoom.name : "-", hands.canMove, hands.canCreate, hands.canDestroy,
+			player.currentRoom ? player.currentRoom.name : "-", Show(Camera.main.transform.position), hands.canMove, hands.canCreate, hands.canDestroy,
 			string.Join(" ", blocks), Camera.main.GetComponent<CameraTransitioner>().fader.state,
 			message.messageText && message.messageText.renderer.enabled ? message.messageText.text : "", GameManager.Instance.paused, title.currentState.name);
 	}

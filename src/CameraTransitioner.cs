@@ -4,7 +4,7 @@ using UnityEngine;
 /// Drives room changes through fade out, a player move, message text and fade in, timed in real
 /// time by default.
 /// </summary>
-public class CameraTransitioner : MonoBehaviour {
+public class CameraTransitioner : RoomTransition {
 
 	public Transform player;
 
@@ -96,6 +96,20 @@ public class CameraTransitioner : MonoBehaviour {
 	}
 
 
+
+	/// <summary>
+	/// Runs the staged change from startWarp into finishWarp's room, paused when on real time.
+	/// </summary>
+	public override void StartTransition(RoomWarp startWarp, RoomWarp finishWarp)
+	{
+		toNotify = startWarp;
+		toWarp = finishWarp;
+		if(useRealTime)
+		{
+			GameManager.Instance.PauseGame();
+		}
+		StartFadeOut();
+	}
 
 	public void StartFadeOut()
 	{

@@ -21,6 +21,7 @@ public class RoomTransitionOld : MonoBehaviour {
             // back; cleared once they leave it.
             entering = true;
             p.transform.position = Vector3.Scale(p.GetComponent<Player>().normalizedOffset,transform.localScale) + transform.position;
+            p.GetComponent<DontGoThroughThings>().Reset();
         }
     }
     

@@ -91,6 +91,9 @@ public class RoomWarp : MonoBehaviour {
         player.GetComponent<EntityMotor>().ClearGrounds();
             
         jumpTo.room.EnterRoom(room);
+        
+        Camera.main.GetComponent<CameraFollow>().cameraArea = jumpTo.room.cameraArea;
+        Camera.main.GetComponent<CameraFollow>().WarpToPosition(player.transform.position);
     }
     
     void OnDrawGizmos() {

@@ -30,6 +30,12 @@ public class RoomTests : Play
 		Assert.True(second.transform.Find("Floor").gameObject.activeSelf);
 		Assert.Equal(new Vector3(44.5f, 2.5f, 0), Find("MovableBlock").transform.position);
 		Assert.Equal(second.cameraArea, Camera.main.GetComponent<CameraFollow>().cameraArea);
+
+		// The warp back is instant and takes the camera with the king.
+		Hold(KeyCode.LeftArrow, 0.4f);
+		Run(1);
+		Assert.Same(room, king.currentRoom);
+		Assert.Equal(16, Camera.main.transform.position.x, 3);
 	}
 
 	[Fact]
@@ -112,6 +118,7 @@ public class RoomTests : Play
 			exitA.exitToArea = "EntryB";
 			entry = Scenery.Obj("EntryB", room.transform, 20, 6, 4, 6).AddComponent<RoomTransitionOld>();
 			entry.gameObject.AddComponent<Collider>().isTrigger = true;
+			Scenery.Solid("Wall", room.transform, 13, 9, 1, 16);
 		});
 
 		Host.Press(KeyCode.RightArrow);
@@ -121,6 +128,11 @@ public class RoomTests : Play
 		Assert.InRange(king.normalizedOffset.x, -1, -0.5f);
 		Assert.Equal(entry.transform.position + Vector3.Scale(king.normalizedOffset, entry.transform.localScale), king.transform.position);
 		Assert.True(entry.entering);
+
+		// The wall between the exit and the entry does not put him back.
+		Host.Release(KeyCode.RightArrow);
+		Run(0.02f);
+		Assert.InRange(king.transform.position.x, 16, 18);
 	}
 
 	[Fact]
@@ -140,29 +152,33 @@ public class RoomTests : Play
 	}
 
 	[Fact]
-	public void CameraTransitionerFadesOutMovesShowsTheMessageAndFadesIn()
+	public void Job06_AWarpThroughTheCameraTransitionerFadesOutMovesShowsTheMessageAndFadesIn()
 	{
-		TwoRooms(30, true);
+		TwoRooms(29, true);
+		toSecond.transition = view;
 		view.fadeTime = view.moveTime = 0.1f;
 		view.messageTime = 0.2f;
 		view.messageNum = 1;
-		toSecond.player = king.gameObject;
-		toSecond.CalcOffset();
-		view.toNotify = toSecond;
-		view.toWarp = toFirst;
-		game.PauseGame();
-		view.StartFadeOut();
 
-		Run(0.3f);
-		Assert.Equal(CameraTransitioner.State.Messaging, view.state);
-		Assert.Equal(TransitionMessages.Instance.messages[1], view.textMesh.text);
+		var stages = new System.Collections.Generic.List<CameraTransitioner.State> { view.state };
+		Host.Press(KeyCode.RightArrow);
+		for (int i = 0; i < 50; i++)
+		{
+			if (game.paused)
+				Host.Release(KeyCode.RightArrow);
+			Run(0.02f);
+			if (view.state != stages[^1])
+				stages.Add(view.state);
+			if (view.state == CameraTransitioner.State.Messaging)
+				Assert.Equal(TransitionMessages.Instance.messages[1], view.textMesh.text);
+		}
 
-		Run(0.4f);
-		Assert.Equal(CameraTransitioner.State.Idle, view.state);
+		Assert.Equal(new[] { CameraTransitioner.State.Idle, CameraTransitioner.State.FadingOut, CameraTransitioner.State.Moving,
+			CameraTransitioner.State.Messaging, CameraTransitioner.State.FadingIn, CameraTransitioner.State.Idle }, stages);
 		Assert.Equal(string.Empty, view.textMesh.text);
-		Assert.Equal(toSecond.nextPosition, king.transform.position);
 		Assert.Same(second, king.currentRoom);
 		Assert.False(game.paused);
+		Assert.Equal(48, Camera.main.transform.position.x, 3);
 	}
 
 	[Fact]
