@@ -150,7 +150,12 @@ namespace UnityEngine
 	{
 		internal static bool quit;
 
-		public static void Quit() => quit = true;
+		/// <summary>Quitting writes PlayerPrefs.</summary>
+		public static void Quit()
+		{
+			quit = true;
+			PlayerPrefs.Save();
+		}
 
 		/// <summary>There is no scene file to read: the objects stay and get OnLevelWasLoaded after the frame.</summary>
 		public static void LoadLevel(string name) => Scene.levelLoaded = true;

@@ -1,7 +1,9 @@
 // Stand-in for the iTween library (not its code): MoveTo along a straight line to a position or along a
-// Catmull-Rom curve through a path's points, over "time" seconds of game time, linear, played once.
+// Catmull-Rom curve through a path's points, from where the object is, over "time" seconds of game time,
+// linear, played once.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -26,8 +28,9 @@ public class iTween : MonoBehaviour
 	{
 		iTween tween = target.GetComponent<iTween>() ?? target.AddComponent<iTween>();
 		object position = args["position"];
-		tween.points = args["path"] as Vector3[]
-			?? new[] { target.transform.position, position is Transform t ? t.position : (Vector3)position };
+		Vector3 from = target.transform.position;
+		Vector3[] path = args["path"] as Vector3[] ?? new[] { position is Transform t ? t.position : (Vector3)position };
+		tween.points = path.Length > 1 && path[0] == from ? path : new[] { from }.Concat(path).ToArray();
 		tween.duration = args["time"] is float time ? time : 1f;
 		tween.orientToPath = args["orientToPath"] is bool orient && orient;
 		tween.elapsed = 0;
@@ -56,6 +59,8 @@ public class iTween : MonoBehaviour
 		int segments = points.Length - 1;
 		if (segments < 1)
 			return points[0];
+		if (segments == 1)
+			return Vector3.Lerp(points[0], points[1], u);
 		float s = u * segments;
 		int i = Math.Min((int)s, segments - 1);
 		float t = s - i;

@@ -34,7 +34,9 @@ public class PathTests : Play
 
 		runner.SetState("Fly");
 		boat.SendMessage("ResetRoom", SendMessageOptions.DontRequireReceiver);
-		Run(0.5f);
+		Run(0.12f);
+		Assert.Equal(new Vector3(1.2f, 0.48f, 0), cart.transform.position);
+		Run(0.38f);
 		Assert.Equal(4, bird.transform.position.x, 1);
 		Assert.Equal(4, bird.transform.position.y, 1);
 		Assert.Equal(90, bird.transform.rotation.eulerAngles.y, 0);
@@ -42,5 +44,10 @@ public class PathTests : Play
 		Assert.Equal(new Vector3(8, 0, 0), boat.transform.position);
 		Run(0.6f);
 		Assert.Equal(new Vector3(8, 0, 0), bird.transform.position);
+
+		// On the next entry the boat sets off from where it stopped.
+		boat.SendMessage("ResetRoom", SendMessageOptions.DontRequireReceiver);
+		Run(0.02f);
+		Assert.InRange(boat.transform.position.x, 7, 8);
 	}
 }

@@ -160,6 +160,19 @@ public class StateMachineTests : Play
 		Assert.Equal("Continue", title.currentState.name);
 		Tap(KeyCode.Return);
 		Assert.Equal("Intro", title.currentState.name);
+
+		// Continue disabled, then Escape: quitting writes it, so the next run opens on a new game.
+		StateMachineRunner off = Machine("Idle", "Off");
+		State(off, "Off").AddComponent<EnableContinueAction>().disableContinue = true;
+		Scenery.Wake();
+		Run(0.02f);
+		off.SetState("Off");
+		Tap(KeyCode.Escape);
+		Assert.True(Host.quit);
+		Scenery.Clear();
+		Host.PrefsFile(file);
+		World(4, titleScreen);
+		Assert.Equal("NewGame", title.currentState.name);
 		File.Delete(file);
 	}
 }
