@@ -152,7 +152,7 @@ public class RoomTests : Play
 	}
 
 	[Fact]
-	public void Job06_AWarpThroughTheCameraTransitionerFadesOutMovesShowsTheMessageAndFadesIn()
+	public void AWarpThroughTheCameraTransitionerFadesOutMovesShowsTheMessageAndFadesIn()
 	{
 		TwoRooms(29, true);
 		toSecond.transition = view;
