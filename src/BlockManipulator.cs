@@ -160,6 +160,7 @@ public class BlockManipulator : MonoBehaviour {
 							coolingDown = true;
 							cooldownTimer.ResetWithDuration(moveCooldownTime);
 							pushing = false;
+							GetComponent<EntityAnimator>().pushing = false;
 						}
 
 					}

@@ -101,10 +101,10 @@ public class CameraFader : MonoBehaviour {
 
 
 
-		Debug.Log(renderer.material.renderQueue);
+		Debug.Log(GetComponent<Renderer>().material.renderQueue);
 
 		// A high render queue draws the overlay after other scene geometry.
-		renderer.material.renderQueue = 6000;
+		GetComponent<Renderer>().material.renderQueue = 6000;
 	}
 
 	void UpdateFadeTimer()

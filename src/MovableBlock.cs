@@ -118,12 +118,12 @@ public class MovableBlock : MonoBehaviour {
             // The particle system is moved out of the block so it keeps playing after the block is
             // destroyed.
             _p.transform.parent = transform.parent;
+            Destroy(_p.gameObject,destroyTime+1f);
         }
 
         // Extra 0.1s lets the last fade frame run before the object goes; the particles get a full
         // second longer to finish.
         Destroy(gameObject,destroyTime+0.1f);
-        Destroy(_p.gameObject,destroyTime+1f);
     }
     
     public void Fizzle() {
@@ -177,7 +177,9 @@ public class MovableBlock : MonoBehaviour {
                 if (timer.complete) {
                     state = State.idle;
                     justify = true;
-                    _p.Stop();
+                    if (_p != null) {
+                        _p.Stop();
+                    }
                 }
                 break;
         }
